@@ -1,0 +1,39 @@
+using System;
+using System.ServiceProcess;
+using System.Windows.Forms;
+using DUServiceStarter.Properties;
+
+
+namespace DUServiceStarter
+{
+    class Program
+    {
+        static void Main(string[] args)
+        {
+            try
+            {
+                // Start the DnsUpdater Windows service.
+                var sc = new ServiceController("TA_DnsUpdaterService");
+                // Status is read once here; if the service is already Running nothing is started
+                // and no message box appears, so a repeat launch stays silent.
+                if (sc.Status != ServiceControllerStatus.Running)
+                {
+                    sc.Start();
+                    // WaitForStatus has no timeout, so this blocks until the service reports
+                    // Running.
+                    sc.WaitForStatus(ServiceControllerStatus.Running);
+
+                    // Display success message after the service has been started.
+                    MessageBox.Show(null, Resources.msgWin32ServiceStarted, Resources.msgBoxTitle, 
+                        MessageBoxButtons.OK, MessageBoxIcon.Information);
+                }
+            }
+            catch (Exception ex)
+            {
+                // Resource text first, then the exception message on a new line.
+                var msg = Resources.errStartingWin32Service + "\n" + ex.Message;
+                MessageBox.Show(null, msg, Resources.msgBoxTitle, MessageBoxButtons.OK, MessageBoxIcon.Error);
+            }
+        }
+    }
+}

@@ -1,0 +1,100 @@
+using System;
+using System.Collections.Generic;
+using System.Net;
+using NorreTix.DnsUpdater.Properties;
+using System.Media;
+using System.Resources;
+
+namespace NorreTix.DnsUpdater
+{
+    internal class ZoneEditApi : DDNSApiBase
+    {
+        /// <summary>
+        /// Unless force is set, the account's check policy must allow a lookup. Otherwise this
+        /// throws and leaves the stored check values as they were.
+        /// </summary>
+        public override IPAddress GetMyAddress(DDNSProviderAccount account, bool force)
+        {
+            IPAddress address = IPAddress.None;
+
+            if (!force && !account.CanCheckIP())
+            {
+                throw new InvalidOperationException(Properties.Resources.errCantCheckIPPolicyViolation);
+            }
+
+            string lastError = string.Empty;
+
+            WebClient wc = new WebClient();
+
+            // This reads the DynDns check URL and expects the address after the first ":" plus one
+            // character, ending at the next "<".
+            string content = wc.DownloadString(NorreTix.DnsUpdater.Properties.Settings.Default.DynDnsCheckIPUrl);
+            // parse the response.
+            // find the end of the string we're looking for
+            string theAddr = content.Substring(content.IndexOf(":") + 2);
+            // remove the cruft at the end of the address
+            theAddr = theAddr.Remove(theAddr.IndexOf("<"));
+            // parse the address.
+            address = System.Net.IPAddress.Parse(theAddr);
+
+            account.LastCheckedIP = address;
+            account.DateLastChecked = DateTime.UtcNow;
+
+            return address;
+        }
+
+        /// <summary>
+        /// hostsToUpdate must hold at least one entry. The hosts are sent as one comma-separated
+        /// list, and the results are matched by position.
+        /// </summary>
+        protected override void UpdateHostInfo(DDNSProviderAccount account, List<DDNSHostEntry> hostsToUpdate, string ipAddress)
+        {
+            if (!account.Enabled)
+            {
+                return;
+            }
+
+            string hostNames = hostsToUpdate[0].Hostname;
+            for (int i = 1; i < hostsToUpdate.Count; i++)
+            {
+                hostNames = hostNames + "," + hostsToUpdate[i].Hostname;
+            }
+
+            string[] updateResults;
+
+            WebClient wc = new WebClient();
+            // Here the address comes before the host list in the query, which is the reverse of
+            // the other providers.
+            string requestUri = string.Format("{0}?dnsto={1}&host={2}", Settings.Default.ZoneEditDnsUpdateUrl, ipAddress, hostNames);
+            try
+            {
+                wc.Credentials = new NetworkCredential(account.Username, account.Password);
+                wc.Headers.Add("User-Agent", "NorreTix - DnsUpdater - 1.0");
+                updateResults = ParseUpdateResult(wc.DownloadString(requestUri));
+                DateTime now = DateTime.UtcNow;
+                IPAddress addrNew = IPAddress.Parse(ipAddress);
+                int i = 0;
+                foreach (string item in updateResults)
+                {
+                    if (i < hostsToUpdate.Count)
+                    {
+                        hostsToUpdate[i].LastUpdateResult = item;
+                        // This service's success words are "good" and "success". Any other result
+                        // leaves the host's date and address as they were.
+                        if (item == "good" || item == "success")
+                        {
+                            hostsToUpdate[i].DateLastUpdated = now;
+                            hostsToUpdate[i].LastUpdatedIP = addrNew;
+                        }
+                    }
+                    i++;
+                }
+            }
+            catch (Exception ex)
+            {
+                System.Diagnostics.Trace.WriteLine(ex.ToString());
+                throw;
+            }
+        }
+    }
+}
