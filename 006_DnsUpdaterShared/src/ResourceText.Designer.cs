@@ -16,4 +16,42 @@ internal sealed partial class ResourceText {
     [global::System.Diagnostics.CodeAnalysis.SuppressMessageAttribute("Microsoft.Performance", "CA1811:AvoidUncalledPrivateCode")]
     internal ResourceText() {
     }
+    
+    internal static global::System.Resources.ResourceManager ResourceManager {
+        get {
+            if (object.ReferenceEquals(resourceMan, null)) {
+                global::System.Resources.ResourceManager temp = new global::System.Resources.ResourceManager("ResourceText", typeof(ResourceText).Assembly);
+                resourceMan = temp;
+            }
+            return resourceMan;
+        }
+    }
+    
+    internal static global::System.Drawing.Image AboutIcon() {
+        return ((global::System.Drawing.Image)(ResourceManager.GetObject("AboutIcon", resourceCulture)));
+    }
+    
+    internal static global::System.Drawing.Image AboutLogo() {
+        return ((global::System.Drawing.Image)(ResourceManager.GetObject("AboutLogo", resourceCulture)));
+    }
+    
+    internal static string SizeUnknown() {
+        return ResourceManager.GetString("SizeUnknown", resourceCulture);
+    }
+    
+    internal static string DownloadFailed() {
+        return ResourceManager.GetString("DownloadFailed", resourceCulture);
+    }
+    
+    internal static string DownloadErrorCaption() {
+        return ResourceManager.GetString("DownloadErrorCaption", resourceCulture);
+    }
+    
+    internal static string RecipientRequired() {
+        return ResourceManager.GetString("RecipientRequired", resourceCulture);
+    }
+    
+    internal static string TargetFileRequired() {
+        return ResourceManager.GetString("TargetFileRequired", resourceCulture);
+    }
 }
