@@ -52,18 +52,18 @@ namespace NorreTix.DnsUpdater
                 //Log the data
                 message = Properties.Resources.msgIPDidNotChange + account.AccountName + "[" + myAddress.ToString() + "]";
                 App.CurrentUpdater.Log(message, LoggingType.Verbose, account.AccountName, hostlist);
-                App.CurrentUpdater.ProcessNotification(message, LoggingType.IPChanged, account.AccountName, hostlist, myAddress.ToString());
+                App.CurrentUpdater.ProcessNotification(message, LoggingType.AccountUpdate, account.AccountName, hostlist, myAddress.ToString());
                 return false;
             }
             
             Trace.WriteLine("DynDNSApi.UpdateIfNeeded : Updating account " + account.AccountName);
 
-            var loggingType = LoggingType.IPChanged;
+            var loggingType = LoggingType.AccountUpdate;
             // We are updating the account
             if(force)
             {
                 message = Properties.Resources.msgManualUpdate + account.AccountName + "[" + myAddress.ToString() + "].";
-                loggingType = LoggingType.IPChangedManual;
+                loggingType = LoggingType.ForcedUpdate;
             }
             else
             {
@@ -138,7 +138,7 @@ namespace NorreTix.DnsUpdater
             {
                 UpdateHostInfo(account, hostsToUpdate, ipAddress);
 
-                var logLevel = force ? LoggingType.IPChangedManual : LoggingType.IPChanged;
+                var logLevel = force ? LoggingType.ForcedUpdate : LoggingType.AccountUpdate;
                 string msg = force ? Properties.Resources.msgManualUpdate : Properties.Resources.msgUpdatingAccount;
                 foreach (DDNSHostEntry hostinfo in hostsToUpdate)
                 {

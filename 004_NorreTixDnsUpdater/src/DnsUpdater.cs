@@ -127,8 +127,8 @@ namespace NorreTix.DnsUpdater
         public void Log(string message, LoggingType type, string account, string host)
         {
             #region Perfom action of notification events
-            // Only Error and Information can raise notifications from here; Update and IPChange
-            // events reach ProcessNotification only through other callers.
+            // Only Error and Information can raise notifications from here; ForcedUpdate and
+            // AccountUpdate events reach ProcessNotification only through other callers.
             if (type == LoggingType.Error || type == LoggingType.Information)
             {
                 if (NeedToTakeAction(type))
@@ -152,10 +152,10 @@ namespace NorreTix.DnsUpdater
                 case LoggingType.Error:
                     eventLogEntryType = EventLogEntryType.Error;
                     break;
-                case LoggingType.Update:
+                case LoggingType.ForcedUpdate:
                     eventLogEntryType = EventLogEntryType.SuccessAudit;
                     break;
-                case LoggingType.IPChange:
+                case LoggingType.AccountUpdate:
                     eventLogEntryType = EventLogEntryType.SuccessAudit;
                     break;
                 case LoggingType.Information:
@@ -364,17 +364,17 @@ namespace NorreTix.DnsUpdater
                 notificationCreated = true;
             }
 
-            if (NotificationEvents.ContainsKey(LoggingType.Update) == false)
+            if (NotificationEvents.ContainsKey(LoggingType.ForcedUpdate) == false)
             {
-                NotificationEvent notifyEvent = new NotificationEvent(LoggingType.Update);
-                NotificationEvents.Add(LoggingType.Update, notifyEvent);
+                NotificationEvent notifyEvent = new NotificationEvent(LoggingType.ForcedUpdate);
+                NotificationEvents.Add(LoggingType.ForcedUpdate, notifyEvent);
                 notificationCreated = true;
             }
 
-            if (NotificationEvents.ContainsKey(LoggingType.IPChange) == false)
+            if (NotificationEvents.ContainsKey(LoggingType.AccountUpdate) == false)
             {
-                NotificationEvent notifyEvent = new NotificationEvent(LoggingType.IPChange);
-                NotificationEvents.Add(LoggingType.IPChange, notifyEvent);
+                NotificationEvent notifyEvent = new NotificationEvent(LoggingType.AccountUpdate);
+                NotificationEvents.Add(LoggingType.AccountUpdate, notifyEvent);
                 notificationCreated = true;
             }
 
@@ -685,9 +685,10 @@ namespace NorreTix.DnsUpdater
                 channelProperties["rejectRemoteRequests"] = true;
 
                 m_channel = new TcpChannel(channelProperties, null, null);
-                // true turns on channel security, so clients must connect with a secured channel
-                // too.
-                ChannelServices.RegisterChannel(m_channel, true);
+                // Channel security is on wherever the channel offers it, and clients register their
+                // channel by the same rule. The cast to object makes the test run against the
+                // runtime's TcpChannel rather than the one compiled against.
+                ChannelServices.RegisterChannel(m_channel, (object)m_channel is ISecurableChannel);
 
                 Trace.WriteLine("DnsUpdater.StartRemotingChannel : Activating server.");
                 // Singleton mode: all clients share one DnsUpdaterServiceInterface instance.
@@ -903,6 +904,7 @@ namespace NorreTix.DnsUpdater
 
             if (CanProcessNotificationItem(neItem))
             {
+                notificationEvent.LastProcessedTime = neItem.OccurredDateTime;
                 lock (m_neProcessingQueueLock)
                 {
                     m_neProcessingQueue.Enqueue(neItem);
@@ -919,34 +921,34 @@ namespace NorreTix.DnsUpdater
 
             switch(item.Event.Frequency)
             {
-                case EventNotificationProcessFrequency.Always:
+                case EventNotificationProcessFrequency.Immediately:
                     return true;
-                case EventNotificationProcessFrequency.Never:
+                case EventNotificationProcessFrequency.None:
                     return false;
-                case EventNotificationProcessFrequency.Rate10Min:
+                case EventNotificationProcessFrequency.Once10Minutes:
                     minTimeRepeat = new TimeSpan(0,10,0);
                     break;
-                case EventNotificationProcessFrequency.Rate12Hour:
+                case EventNotificationProcessFrequency.Once12Hour:
                     minTimeRepeat = new TimeSpan(12,0,0);
                     break;
-                case EventNotificationProcessFrequency.Rate1Day:
+                case EventNotificationProcessFrequency.Once1Day:
                     minTimeRepeat = new TimeSpan(24,0,0);
                     break;
-                case EventNotificationProcessFrequency.Rate1Hour:
+                case EventNotificationProcessFrequency.Once1Hour:
                     minTimeRepeat = new TimeSpan(1,0,0);
                     break;
-                case EventNotificationProcessFrequency.Rate30Min:
+                case EventNotificationProcessFrequency.Once30Minutes:
                     minTimeRepeat = new TimeSpan(0,30,0);
                     break;
-                case EventNotificationProcessFrequency.Rate5Min:
+                case EventNotificationProcessFrequency.Once5Minutes:
                     minTimeRepeat = new TimeSpan(0,5,0);
                     break;
                 default:
                     break;
             }
 
-            // Rate values all fall through to this comparison; an unknown Frequency keeps
-            // TimeSpan.MaxValue, so it is never sent. With Rate10Min and LastProcessedTime 09:55,
+            // Once* values all fall through to this comparison; an unknown Frequency keeps
+            // TimeSpan.MaxValue, so it is never sent. With Once10Minutes and LastProcessedTime 09:55,
             // an event at 10:04 (9 min) is dropped and one at 10:05 (10 min) is queued.
             if (elapsedSinceLast >= minTimeRepeat)
 	        {
@@ -979,7 +981,7 @@ namespace NorreTix.DnsUpdater
                         // One item can trigger mail, file and FTP in that order; an exception in
                         // an earlier action skips the later ones for that item, and the item is
                         // not requeued.
-                        if ((item.Event.Actions & EventAction.SendMail) == EventAction.SendMail)
+                        if ((item.Event.Actions & EventAction.SendEmail) == EventAction.SendEmail)
                         {
                             ProcessSendMail(item);
                         }
@@ -1116,9 +1118,9 @@ namespace NorreTix.DnsUpdater
 
         private void ProcessSendMail(NotificationEventProcessingItem neItem)
         {
-            NotificationEventConfigEmail emailConfig = neItem.Event.NotificationEventConfigs[EventAction.SendMail] as NotificationEventConfigEmail;
+            NotificationEventConfigEmail emailConfig = neItem.Event.NotificationEventConfigs[EventAction.SendEmail] as NotificationEventConfigEmail;
 
-            if (string.IsNullOrEmpty(emailConfig.TemplateFilePath))
+            if (string.IsNullOrEmpty(emailConfig.TemplateFilePath) || string.IsNullOrEmpty(emailConfig.To))
             {
                 return;
             }
@@ -1156,8 +1158,8 @@ namespace NorreTix.DnsUpdater
             // populate mail message
             MailMessage msg = new MailMessage();
 
-            // Throws when To is empty or not a valid address; the thread loop swallows the error
-            // and the mail is lost.
+            // Throws when To is not a valid address; the thread loop swallows the error and the
+            // mail is lost.
             msg.To.Add(emailConfig.To);
             if (!string.IsNullOrEmpty(emailConfig.CC))
             {

@@ -20,7 +20,7 @@ namespace NorreTix.DnsUpdater
             string strResult = string.Empty;
 
             WebClient client = new WebClient();
-            strResult = client.DownloadString(DnsUpdater.Properties.Settings.Default.OpenDNSCheckIPUrl);
+            strResult = client.DownloadString(NorreTix.DnsUpdater.Properties.Settings.Default.OpenDNSCheckIPUrl);
             currentIPAddress = IPAddress.Parse(strResult);
             account.LastCheckedIP = currentIPAddress;
             account.DateLastChecked = DateTime.UtcNow;
@@ -40,7 +40,7 @@ namespace NorreTix.DnsUpdater
             }
 
             WebClient client = new WebClient();
-            string strURL = string.Format("{0}?hostname={1}", DnsUpdater.Properties.Settings.Default.OpenDNSUpdateUrl, host, ipAddress);
+            string strURL = string.Format("{0}?hostname={1}", NorreTix.DnsUpdater.Properties.Settings.Default.OpenDNSUpdateUrl, host, ipAddress);
 
             try
             {

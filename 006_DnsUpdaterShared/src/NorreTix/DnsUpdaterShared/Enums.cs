@@ -31,6 +31,10 @@ namespace NorreTix.DnsUpdaterShared
 		/// </summary>
 		Information = 1<<3,
 		/// <summary>
+		/// Detailed progress of each check and update
+		/// </summary>
+		Verbose = 1<<4,
+		/// <summary>
 		/// All events
 		/// </summary>
 		All = 0xFFFFFF

@@ -232,43 +232,43 @@ namespace NorreTix.DnsUpdaterShared
 			EventTemplateDataItem item;
 
 			item = new EventTemplateDataItem();
-			item.DisplayName = "CurrentDate";
+			item.DisplayName = "DATE";
 			item.TestValue = DateTime.Today.ToShortDateString();
 			_items.Add( item );
 
 			item = new EventTemplateDataItem();
-			item.DisplayName = "CurrentTime";
+			item.DisplayName = "TIME";
 			item.TestValue = DateTime.Now.ToShortTimeString();
 			_items.Add( item );
 
 			item = new EventTemplateDataItem();
-			item.DisplayName = "UpdateStatus";
-			item.TestValue = "Good";
+			item.DisplayName = "PROVIDER";
+			item.TestValue = "DynDNS";
 			_items.Add( item );
 
 			item = new EventTemplateDataItem();
-			item.DisplayName = "ProviderId";
-			item.TestValue = "1234";
+			item.DisplayName = "HOST";
+			item.TestValue = "test.dyndns.org";
 			_items.Add( item );
 
 			item = new EventTemplateDataItem();
-			item.DisplayName = "ProviderName";
-			item.TestValue = "My DNS Provider";
+			item.DisplayName = "EVENT_NAME";
+			item.TestValue = "Update IP";
 			_items.Add( item );
 
 			item = new EventTemplateDataItem();
-			item.DisplayName = "HostName";
-			item.TestValue = "my.host.name.com";
+			item.DisplayName = "APP_MSG";
+			item.TestValue = "Application Message";
 			_items.Add( item );
 
 			item = new EventTemplateDataItem();
-			item.DisplayName = "IPAddress";
-			item.TestValue = "1.2.3.4";
+			item.DisplayName = "LOCAL_IP";
+			item.TestValue = "127.0.0.0";
 			_items.Add( item );
 
 			item = new EventTemplateDataItem();
-			item.DisplayName = "Result";
-			item.TestValue = "Succeeded";
+			item.DisplayName = "WAN_IP";
+			item.TestValue = "192.168.0.0";
 			_items.Add( item );
 		}
 
