@@ -161,10 +161,13 @@ namespace NorreTix.DnsUpdaterShared
 			set
 			{
 				_templateFile = value;
+				// A template handed in is not an edit, so it does not mark the template dirty.
+				_isLoading = true;
 				if ( _templateFile != null )
 					this.txtData.Text = _templateFile.Text;
 				else
 					this.txtData.Text = null;
+				_isLoading = false;
 			}
 		}
 
