@@ -91,13 +91,8 @@ static class ServiceRun
 		int pid;
 		if (int.TryParse(File.ReadAllText(Lock).Trim(), out pid))
 		{
-			try
-			{
-				Process p = Process.GetProcessById(pid);
-				Run("kill", pid.ToString()).WaitForExit();
-				p.WaitForExit(20000);
-			}
-			catch (ArgumentException) { }
+			Run("kill", pid.ToString()).WaitForExit();
+			for (int i = 0; i < 150 && Directory.Exists("/proc/" + pid); i++) Thread.Sleep(200);
 		}
 		File.Delete(Lock);
 	}
