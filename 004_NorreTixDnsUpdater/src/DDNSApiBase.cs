@@ -67,7 +67,7 @@ namespace NorreTix.DnsUpdater
             }
             else
             {
-                message = Properties.Resources.msgAccountNeedsUpdating + "[" + myAddress.ToString() + "].";
+                message = string.Format(Properties.Resources.msgAccountNeedsUpdating, account.AccountName) + "[" + myAddress.ToString() + "].";
             }
 
             UpdateDNSInfo(account, myAddress.ToString(), force);

@@ -640,7 +640,7 @@ namespace NorreTix.DnsUpdater
                         }
                         catch (Exception e)
                         {
-                            string errMessage = Properties.Resources.errUpdatingAccount + e.Message;
+                            string errMessage = string.Format(Properties.Resources.errUpdatingAccount, account.AccountName) + e.Message;
                             Log(errMessage, LoggingType.Error, account.AccountName, null);
                         }
                     }
@@ -654,7 +654,7 @@ namespace NorreTix.DnsUpdater
             catch (Exception e)
             {
                 // Catch exception, log, and rethrow
-                string logMessage = Properties.Resources.errUpdatingAccount + e.Message;
+                string logMessage = string.Format(Properties.Resources.errUpdatingAccount, string.Empty) + e.Message;
                 Log(logMessage, LoggingType.Error, null, null);
                 // Rethrown after logging; on the timer path this escapes TimerTick and leaves
                 // m_isUpdating set to true, so later ticks are skipped.
@@ -740,9 +740,10 @@ namespace NorreTix.DnsUpdater
                         value = foundNode.InnerText;
                         if (!string.IsNullOrEmpty(value))
                         {
-                            // On a non-numeric value TryParse sets port to 0 instead of keeping
-                            // DEFAULT_PORT.
-                            int.TryParse(value, out port);
+                            if (!int.TryParse(value, out port))
+                            {
+                                port = DEFAULT_PORT;
+                            }
                         }
                     }
                 }

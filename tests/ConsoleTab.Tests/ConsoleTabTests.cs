@@ -32,8 +32,8 @@ public class ConsoleTabTests
 		}
 	}
 
-	// Shows the tab's control in a window, as the console does, and gives the text of its visible labels.
-	static string[] VisibleLabelsOfShownTab()
+	// Shows the tab's control in a window, as the console does, and reads it while shown.
+	static T ShownTab<T>(Func<Control, T> read)
 	{
 		IConsoleTab tab = new WHS_Console_Startup(640, 480, new NoServices());
 		using (Form form = new Form())
@@ -41,8 +41,13 @@ public class ConsoleTabTests
 			form.Controls.Add(tab.TabControl);
 			form.Show();
 			Application.DoEvents();
-			return tab.TabControl.Controls.OfType<Label>().Where(l => l.Visible).Select(l => l.Text).ToArray();
+			return read(tab.TabControl);
 		}
+	}
+
+	static string[] VisibleLabelsOfShownTab()
+	{
+		return ShownTab(c => c.Controls.OfType<Label>().Where(l => l.Visible).Select(l => l.Text).ToArray());
 	}
 
 	[Fact]
@@ -58,11 +63,26 @@ public class ConsoleTabTests
 	}
 
 	[Fact]
+	public void WithTheServiceRunningTheTabListsItsAccounts()
+	{
+		ServiceRun.StartService(true);
+		try
+		{
+			string[] names = ShownTab(c => c.Controls.OfType<ListView>().First(l => l.Columns[1].Text == "Provider")
+				.Items.Cast<ListViewItem>().Select(i => i.Text).ToArray());
+			Assert.Equal(new[] { "DynDNS", "DNS-O-Matic", "No-IP", "ZoneEdit", "OpenDNS", "TZO.COM" }, names);
+		}
+		finally
+		{
+			ServiceRun.Stop();
+		}
+	}
+
+	[Fact]
 	public void WithTheServiceStoppedTheTabShowsTheMessage()
 	{
 		// The endpoint is the service's fixed one: with a service running there, this case can't be made.
-		if (!ServicePortIsFree())
-			return;
+		Assert.True(ServicePortIsFree(), "port 51000 is busy");
 
 		Assert.Contains("The DNS Updater service can't be reached.", VisibleLabelsOfShownTab());
 	}
@@ -70,8 +90,7 @@ public class ConsoleTabTests
 	[Fact]
 	public void WhenTheEndpointDropsTheConnectionTheTabShowsTheMessage()
 	{
-		if (!ServicePortIsFree())
-			return;
+		Assert.True(ServicePortIsFree(), "port 51000 is busy");
 
 		// Something listens on the port but closes every connection without answering.
 		TcpListener listener = new TcpListener(IPAddress.Loopback, ServicePort);

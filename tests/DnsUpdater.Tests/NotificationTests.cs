@@ -101,4 +101,34 @@ public class NotificationTests
 			foreach (Process p in new[] { providers, smtp, ftp }) p.Kill();
 		}
 	}
+
+	[Fact]
+	public void AFailedUpdateSavesTheErrorWithTheAccountName()
+	{
+		string work = Path.Combine(Path.GetTempPath(), "error-" + Guid.NewGuid().ToString("N"));
+		Directory.CreateDirectory(work);
+		string template = Path.Combine(work, "template.txt"), target = Path.Combine(work, "saved.txt");
+		File.WriteAllText(template, "%%APP_MSG%%");
+		// No provider listens on this port.
+		ServiceRun.ProviderPort = ServiceRun.FreePort();
+		try
+		{
+			ServiceRun.StartService(true);
+			IDnsUpdaterService svc = ServiceRun.Service();
+			Dictionary<LoggingType, NotificationEvent> events = svc.GetNotificationEvents();
+			events[LoggingType.Error].Actions = EventAction.SaveFile;
+			NotificationEventConfigSaveFile save = (NotificationEventConfigSaveFile)events[LoggingType.Error].NotificationEventConfigs[EventAction.SaveFile];
+			save.TargetFilePath = target;
+			save.TemplateFilePath = template;
+			svc.SetNotificationEvents(events);
+			ProviderUpdateTests.Configure(svc, "TZO.COM");
+			svc.StartUpdater();
+			Assert.True(WaitFor(() => File.Exists(target)));
+			Assert.StartsWith("Error updating account TZO.COM.", File.ReadAllText(target));
+		}
+		finally
+		{
+			ServiceRun.Stop();
+		}
+	}
 }

@@ -14,7 +14,7 @@ static class ServiceRun
 	public const string Lock = "/tmp/TA_DnsUpdaterService.lock";
 	public static readonly string SettingsDir = "/usr/share/NorreTix/DnsUpdater";
 	public static readonly string SettingsFile = Path.Combine(SettingsDir, "DnsUpdaterSettings.config");
-	static readonly string Root = FindRoot();
+	public static readonly string Root = FindRoot();
 	static string serviceDir;
 	public static int ProviderPort;
 	public static WebClient Web = new WebClient();
@@ -79,7 +79,7 @@ static class ServiceRun
 		for (int i = 0; i < 100 && !Answers(); i++) Thread.Sleep(200);
 	}
 
-	static bool Answers()
+	public static bool Answers()
 	{
 		try { using (new TcpClient("127.0.0.1", 51000)) return true; } catch (SocketException) { return false; }
 	}

@@ -49,4 +49,22 @@ public class SettingsTests
 		Assert.Equal("account-secret", svc.GetAccountPassword(account));
 		ServiceRun.Stop();
 	}
+
+	[Fact]
+	public void ANonNumericRemotingPortLeavesTheServiceOnItsDefault()
+	{
+		Directory.CreateDirectory(ServiceRun.SettingsDir);
+		string config = Path.Combine(ServiceRun.SettingsDir, "ServiceConfig.xml");
+		File.WriteAllText(config, "<settings><remotingport>5100O</remotingport></settings>");
+		try
+		{
+			ServiceRun.StartService(true);
+			Assert.True(ServiceRun.Service().AreYouThere());
+		}
+		finally
+		{
+			File.Delete(config);
+			ServiceRun.Stop();
+		}
+	}
 }

@@ -37,24 +37,34 @@ public class StarterTests
         }
     }
 
-    // The starter shows the exception's message after its own text: it must give the reason.
+    // With the service stopped, the starter run on the display starts the real service.
     [Fact]
-    public void StartOfMissingExeThrowsWithTheReason()
+    public void RunWithTheServiceStoppedStartsTheService()
     {
+        ServiceRun.Stop();
+        Directory.CreateDirectory(ServiceRun.SettingsDir);
+        File.WriteAllText(ServiceRun.SettingsFile, "<Settings><AutoStartUpdater>false</AutoStartUpdater></Settings>");
         string table = Path.GetTempFileName();
-        string exe = Path.Combine(Path.GetTempPath(), "no-such-dir", "NorreTix.DnsUpdaterService.exe");
-        File.WriteAllText(table, Service + " = " + exe + "\n");
-        string old = Environment.GetEnvironmentVariable("DU_SERVICE_TABLE");
-        Environment.SetEnvironmentVariable("DU_SERVICE_TABLE", table);
-        try
+        File.WriteAllText(table, Service + " = " + Path.Combine(ServiceRun.Root, "005_NorreTixDnsUpdaterService/bin/Debug/net48/NorreTix.DnsUpdaterService.exe") + "\n");
+        var psi = new ProcessStartInfo("mono", "\"" + Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "DUServiceStarter.exe") + "\"");
+        psi.UseShellExecute = false;
+        psi.EnvironmentVariables["DU_SERVICE_TABLE"] = table;
+        using (var p = Process.Start(psi))
         {
-            var ex = Assert.Throws<InvalidOperationException>(() => new ServiceController(Service).Start());
-            Assert.Contains(exe, ex.Message);
-        }
-        finally
-        {
-            Environment.SetEnvironmentVariable("DU_SERVICE_TABLE", old);
-            File.Delete(table);
+            try
+            {
+                for (int i = 0; i < 150 && !ServiceRun.Answers(); i++)
+                    System.Threading.Thread.Sleep(200);
+                Assert.True(ServiceRun.Service().AreYouThere());
+            }
+            finally
+            {
+                // The starter's message box waits for OK.
+                if (!p.HasExited)
+                    p.Kill();
+                ServiceRun.Stop();
+                File.Delete(table);
+            }
         }
     }
 }

@@ -295,7 +295,7 @@ namespace NorreTix.DnsUpdaterShared
 				return;
 
 			EventTemplateDataItem item = (EventTemplateDataItem)this.cboVariables.SelectedItem;
-			// Example: DisplayName "HostName" gives "%%HostName%%".
+			// Example: DisplayName "HOST" gives "%%HOST%%".
 			string varValue = string.Format( "%%{0}%%", item.DisplayName );
 
 			if ( txtData.SelectionLength > 0 )
