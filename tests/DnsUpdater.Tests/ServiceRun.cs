@@ -14,7 +14,8 @@ static class ServiceRun
 	public const string Lock = "/tmp/TA_DnsUpdaterService.lock";
 	public static readonly string SettingsDir = "/usr/share/NorreTix/DnsUpdater";
 	public static readonly string SettingsFile = Path.Combine(SettingsDir, "DnsUpdaterSettings.config");
-	public static readonly string Root = FindRoot();
+	static readonly string Root = FindRoot();
+	public static readonly string BuiltServiceDir = Path.Combine(Root, "005_NorreTixDnsUpdaterService/bin/Debug/net48");
 	static string serviceDir;
 	public static int ProviderPort;
 	public static WebClient Web = new WebClient();
@@ -63,23 +64,33 @@ static class ServiceRun
 	public static void StartService(bool freshSettings)
 	{
 		Stop();
-		// A fresh start keeps the updater's timer stopped until a test starts it.
-		Directory.CreateDirectory(SettingsDir);
-		if (freshSettings) File.WriteAllText(SettingsFile, "<Settings><AutoStartUpdater>false</AutoStartUpdater></Settings>");
+		if (freshSettings) WriteFreshSettings();
 		if (serviceDir == null)
 		{
 			serviceDir = Path.Combine(Path.GetTempPath(), "dnsupdater-service-" + Guid.NewGuid().ToString("N"));
 			Directory.CreateDirectory(serviceDir);
-			foreach (string f in Directory.GetFiles(Path.Combine(Root, "005_NorreTixDnsUpdaterService/bin/Debug/net48")))
+			foreach (string f in Directory.GetFiles(BuiltServiceDir))
 				File.Copy(f, Path.Combine(serviceDir, Path.GetFileName(f)));
 		}
 		string config = File.ReadAllText(Path.Combine(Root, "stubs/DnsProviders/NorreTix.DnsUpdaterService.exe.config"));
 		File.WriteAllText(Path.Combine(serviceDir, "NorreTix.DnsUpdaterService.exe.config"), config.Replace(":8245/", ":" + ProviderPort + "/"));
 		Run("mono-service", "-l:" + Lock + " -d:" + serviceDir + " NorreTix.DnsUpdaterService.exe", "MONO_IOMAP=all").WaitForExit();
+		WaitUntilItAnswers();
+	}
+
+	// A fresh settings file keeps the updater's timer stopped until a test starts it.
+	public static void WriteFreshSettings()
+	{
+		Directory.CreateDirectory(SettingsDir);
+		File.WriteAllText(SettingsFile, "<Settings><AutoStartUpdater>false</AutoStartUpdater></Settings>");
+	}
+
+	public static void WaitUntilItAnswers()
+	{
 		for (int i = 0; i < 100 && !Answers(); i++) Thread.Sleep(200);
 	}
 
-	public static bool Answers()
+	static bool Answers()
 	{
 		try { using (new TcpClient("127.0.0.1", 51000)) return true; } catch (SocketException) { return false; }
 	}

@@ -42,10 +42,9 @@ public class StarterTests
     public void RunWithTheServiceStoppedStartsTheService()
     {
         ServiceRun.Stop();
-        Directory.CreateDirectory(ServiceRun.SettingsDir);
-        File.WriteAllText(ServiceRun.SettingsFile, "<Settings><AutoStartUpdater>false</AutoStartUpdater></Settings>");
+        ServiceRun.WriteFreshSettings();
         string table = Path.GetTempFileName();
-        File.WriteAllText(table, Service + " = " + Path.Combine(ServiceRun.Root, "005_NorreTixDnsUpdaterService/bin/Debug/net48/NorreTix.DnsUpdaterService.exe") + "\n");
+        File.WriteAllText(table, Service + " = " + Path.Combine(ServiceRun.BuiltServiceDir, "NorreTix.DnsUpdaterService.exe") + "\n");
         var psi = new ProcessStartInfo("mono", "\"" + Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "DUServiceStarter.exe") + "\"");
         psi.UseShellExecute = false;
         psi.EnvironmentVariables["DU_SERVICE_TABLE"] = table;
@@ -53,8 +52,7 @@ public class StarterTests
         {
             try
             {
-                for (int i = 0; i < 150 && !ServiceRun.Answers(); i++)
-                    System.Threading.Thread.Sleep(200);
+                ServiceRun.WaitUntilItAnswers();
                 Assert.True(ServiceRun.Service().AreYouThere());
             }
             finally
