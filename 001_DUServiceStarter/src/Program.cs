@@ -19,9 +19,9 @@ namespace DUServiceStarter
                 if (sc.Status != ServiceControllerStatus.Running)
                 {
                     sc.Start();
-                    // WaitForStatus has no timeout, so this blocks until the service reports
-                    // Running.
-                    sc.WaitForStatus(ServiceControllerStatus.Running);
+                    // A service that is not Running within 30 seconds ends the wait with a
+                    // TimeoutException, shown as the error below.
+                    sc.WaitForStatus(ServiceControllerStatus.Running, new TimeSpan(0, 0, 30));
 
                     // Display success message after the service has been started.
                     MessageBox.Show(null, Resources.msgWin32ServiceStarted, Resources.msgBoxTitle, 

@@ -94,6 +94,7 @@ namespace MineTra.SOLOServer.Components.ClientServices
         public void SetKeysFromXml(string xml)
         {
             m_rsa.Clear();
+            m_rsa = GetNewProvider(RSA_DEFAULT_KEYLENGTH, m_keyStore);
             m_rsa.FromXmlString(xml);
         }
 
@@ -113,6 +114,7 @@ namespace MineTra.SOLOServer.Components.ClientServices
         {
             byte[] key = Convert.FromBase64String(blob);
             m_rsa.Clear();
+            m_rsa = GetNewProvider(RSA_DEFAULT_KEYLENGTH, m_keyStore);
             m_rsa.ImportCspBlob(key);
         }
 
@@ -147,7 +149,7 @@ namespace MineTra.SOLOServer.Components.ClientServices
         {
             // Convert the data to encrypt into a byte array
             RSACryptoServiceProvider RSA = m_rsa;
-            byte[] btes = System.Text.Encoding.ASCII.GetBytes(value.ToCharArray());  
+            byte[] btes = System.Text.Encoding.UTF8.GetBytes(value.ToCharArray());  
 
             byte[] encryptedBytes = ProcessBytes(RSA, btes, ByteProcessingAction.EncryptData);
  
@@ -166,7 +168,7 @@ namespace MineTra.SOLOServer.Components.ClientServices
             byte[] btes = Convert.FromBase64String(value);
             byte[] decryptedBytes = ProcessBytes(RSA, btes, ByteProcessingAction.DecryptData);
 
-            return System.Text.Encoding.ASCII.GetString(decryptedBytes);
+            return System.Text.Encoding.UTF8.GetString(decryptedBytes);
         }
 
         /// <summary>
@@ -177,7 +179,7 @@ namespace MineTra.SOLOServer.Components.ClientServices
         public string Sign(string value) 
         {                                                    
             RSACryptoServiceProvider RSA = m_rsa;
-            byte[] btes = System.Text.Encoding.ASCII.GetBytes(value.ToCharArray());            
+            byte[] btes = System.Text.Encoding.UTF8.GetBytes(value.ToCharArray());            
             byte[] signedData = RSA.SignData(btes, new SHA1CryptoServiceProvider());
             return Convert.ToBase64String(signedData);
         }
@@ -191,7 +193,7 @@ namespace MineTra.SOLOServer.Components.ClientServices
         {
             RSACryptoServiceProvider RSA = m_rsa;
 
-            byte[] btes = System.Text.Encoding.ASCII.GetBytes(value.ToCharArray());
+            byte[] btes = System.Text.Encoding.UTF8.GetBytes(value.ToCharArray());
             byte[] signedData = Convert.FromBase64String(signature);
 
             return RSA.VerifyData(btes, new SHA1CryptoServiceProvider(), signedData);
@@ -213,14 +215,14 @@ namespace MineTra.SOLOServer.Components.ClientServices
                 // Encrypted data segment is max size of modulus
                 keyLength = keyLength / 2;
 
-                // Deduct the padding used
+                // Keep the segment within what the padding leaves of the modulus
                 if (m_useOaepPadding && keyLength > rsa.ExportParameters(false).Modulus.Length - RSA_PKCS1OAEP_PADDINGSIZE)
                 {
-                    keyLength -= RSA_PKCS1OAEP_PADDINGSIZE;
+                    keyLength = rsa.ExportParameters(false).Modulus.Length - RSA_PKCS1OAEP_PADDINGSIZE;
                 }
                 else if (keyLength > rsa.ExportParameters(false).Modulus.Length - RSA_PKCS1v15_PADDINGSIZE)
                 {
-                    keyLength -= RSA_PKCS1v15_PADDINGSIZE;
+                    keyLength = rsa.ExportParameters(false).Modulus.Length - RSA_PKCS1v15_PADDINGSIZE;
                 }
             }
 
@@ -289,7 +291,7 @@ namespace MineTra.SOLOServer.Components.ClientServices
 
             // Capture the C14N output
             MemoryStream canonicalStream = (MemoryStream)canonicalTransform.GetOutput();
-            return System.Text.Encoding.ASCII.GetString(canonicalStream.ToArray());
+            return System.Text.Encoding.UTF8.GetString(canonicalStream.ToArray());
         }
 
         /// <summary>
@@ -314,7 +316,7 @@ namespace MineTra.SOLOServer.Components.ClientServices
             signedXml.ComputeSignature();
 
             //Replace the signature value with one computed over the canonicalized XML string
-            signedXml.Signature.SignatureValue = signingKey.SignData(System.Text.Encoding.ASCII.GetBytes(canonicalString.ToCharArray()), new SHA1CryptoServiceProvider());
+            signedXml.Signature.SignatureValue = signingKey.SignData(System.Text.Encoding.UTF8.GetBytes(canonicalString.ToCharArray()), new SHA1CryptoServiceProvider());
             System.Xml.XmlElement xmlSig = signedXml.GetXml();
             xmlDoc.DocumentElement.AppendChild(xmlDoc.ImportNode(xmlSig, true));
             System.Xml.XmlNode signedInfoNode = xmlDoc.GetElementsByTagName("SignedInfo")[0];
@@ -332,14 +334,15 @@ namespace MineTra.SOLOServer.Components.ClientServices
             RSACryptoServiceProvider RSA = m_rsa;
             System.Xml.XmlElement elementToEncrypt = xmlDoc.GetElementsByTagName(elementTagName)[0] as XmlElement;
             //Encrypt the element contents (inner xml)
-            byte[] encryptedBytes = ProcessBytes(RSA, System.Text.Encoding.ASCII.GetBytes(elementToEncrypt.InnerXml.ToCharArray()), RsaHelper.ByteProcessingAction.EncryptData);
+            byte[] encryptedBytes = ProcessBytes(RSA, System.Text.Encoding.UTF8.GetBytes(elementToEncrypt.InnerXml.ToCharArray()), RsaHelper.ByteProcessingAction.EncryptData);
 
             EncryptedData ed = new EncryptedData();
-            ed.Type = EncryptedXml.XmlEncElementUrl;
+            ed.Type = EncryptedXml.XmlEncElementContentUrl;
             ed.Id = elementTagName;
             ed.CipherData.CipherValue = encryptedBytes;
 
-            EncryptedXml.ReplaceElement(elementToEncrypt, ed, false);
+            // Only the contents are replaced, so the element keeps its attributes and namespace
+            EncryptedXml.ReplaceElement(elementToEncrypt, ed, true);
         }
 
         /// <summary>
@@ -387,6 +390,13 @@ namespace MineTra.SOLOServer.Components.ClientServices
                 // Extract the id attribute from the <EncryptedData> element
                 string id = encryptedData.Attributes["Id"].Value;
                 XmlNode cipherValue = encryptedData.ChildNodes[0].ChildNodes[0];
+
+                // Encrypted contents go back into the element that holds them
+                if (EncryptedXml.XmlEncElementContentUrl == ((XmlElement)encryptedData).GetAttribute("Type"))
+                {
+                    encryptedData.ParentNode.InnerXml = Decrypt(cipherValue.InnerXml);
+                    continue;
+                }
 
                 // Create a new node of name id from the node name <EncryptedData>
                 XmlNode newNode = xmlDoc.CreateElement(id);

@@ -52,7 +52,7 @@ namespace NorreTix.DnsUpdater
                 //Log the data
                 message = Properties.Resources.msgIPDidNotChange + account.AccountName + "[" + myAddress.ToString() + "]";
                 App.CurrentUpdater.Log(message, LoggingType.Verbose, account.AccountName, hostlist);
-                App.CurrentUpdater.ProcessNotification(message, LoggingType.AccountUpdate, account.AccountName, hostlist, myAddress.ToString());
+                App.CurrentUpdater.ProcessNotification(message, LoggingType.Information, account.AccountName, hostlist, myAddress.ToString());
                 return false;
             }
             

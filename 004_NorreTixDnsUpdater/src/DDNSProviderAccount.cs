@@ -174,7 +174,11 @@ namespace NorreTix.DnsUpdater
                 if (string.IsNullOrEmpty(value) == false)
                 {
                     string flag = "pwd:";
-                    if (value.StartsWith(flag))
+                    if (value.StartsWith(Hasher.PASSWORD_PROTECTED_PREFIX))
+                    {
+                        value = Hasher.Unprotect(value);
+                    }
+                    else if (value.StartsWith(flag))
                     {
                         value = value.Substring(flag.Length);
                         if ((string.IsNullOrEmpty(value) == false) && (value.Length > 0))
@@ -254,13 +258,11 @@ namespace NorreTix.DnsUpdater
             //      <Username>Value</Username>
             writer.WriteElementString("Username", this.Username);
 
-            //      <Password>Encrypted Value</Password>
+            //      <Password>Protected Value</Password>
             string text = this.Password;
             if (string.IsNullOrEmpty(text) == false)
             {
-                string flag = "pwd:";
-                text = Hasher.Crypt(text, GetCryptPwd(), Hasher.CryptType.Encrypt);
-                text = flag + text;
+                text = Hasher.Protect(text);
             }
             writer.WriteElementString("Password", text);
 
@@ -295,6 +297,7 @@ namespace NorreTix.DnsUpdater
             DDNSServiceProvider provider = DDNSServiceProviders.GetProvider(this.ProviderId);
             return provider.ServiceProviderApi;
         }
+        // The key of passwords saved before Hasher.Protect.
         private static string GetCryptPwd()
         {
             Guid g = new Guid("{00000000-0000-0000-0000-000000000000}");

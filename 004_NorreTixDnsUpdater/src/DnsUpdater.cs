@@ -302,9 +302,9 @@ namespace NorreTix.DnsUpdater
             if (AutoStartUpdater)
             {
                 Start();
-                // Runs one pass right away on this thread rather than waiting for the timer; the
-                // timer can tick during it because m_isUpdating is not set here.
-                UpdateAccount();
+                // Runs one pass right away on this thread rather than waiting for the timer; a tick
+                // during it is skipped, as during any pass.
+                TimerTick(null);
             }
             else
             {
@@ -607,7 +607,14 @@ namespace NorreTix.DnsUpdater
             if (m_isUpdating == false)
             {
                 m_isUpdating = true;
-                UpdateAccount();
+                try
+                {
+                    UpdateAccount();
+                }
+                catch (Exception)
+                {
+                    // UpdateAccount has logged it; the next tick tries again.
+                }
                 m_isUpdating = false;
             }
         }
@@ -656,8 +663,7 @@ namespace NorreTix.DnsUpdater
                 // Catch exception, log, and rethrow
                 string logMessage = string.Format(Properties.Resources.errUpdatingAccount, string.Empty) + e.Message;
                 Log(logMessage, LoggingType.Error, null, null);
-                // Rethrown after logging; on the timer path this escapes TimerTick and leaves
-                // m_isUpdating set to true, so later ticks are skipped.
+                // Rethrown after logging; TimerTick, its caller, stops it there.
                 throw;
             }
         }

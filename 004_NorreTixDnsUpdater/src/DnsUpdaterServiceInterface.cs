@@ -91,7 +91,7 @@ namespace NorreTix.DnsUpdater
         // start the updater system
         public void StartUpdater()
         {
-            if (IsUpdaterStarted())
+            if (App.CurrentUpdater == null || IsUpdaterStarted())
                 return;
 
             App.CurrentUpdater.Start();
@@ -142,7 +142,10 @@ namespace NorreTix.DnsUpdater
 
         public void RemoveAccount( System.Guid accountId )
         {
-            DDNSProviderAccount theAccount = App.CurrentUpdater.Accounts[ accountId ];
+            DDNSProviderAccount theAccount = GetAccount(accountId);
+
+            if (theAccount == null)
+                throw new ArgumentOutOfRangeException();
 
             // reset the account
             theAccount.Reset();
@@ -453,6 +456,9 @@ namespace NorreTix.DnsUpdater
 
         public void SetNotificationEvents(Dictionary<LoggingType, NotificationEvent> events)
         {
+            if (App.CurrentUpdater == null)
+                return;
+
             Dictionary<LoggingType, NotificationEvent> notifEvents = App.CurrentUpdater.NotificationEvents;
 
             // update all the new stuff that might be here

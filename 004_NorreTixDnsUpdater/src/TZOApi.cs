@@ -76,9 +76,9 @@ namespace NorreTix.DnsUpdater
             // credentials.
             string requestUri = string.Format(@"{0}?tzoname={1}&email={2}&tzokey={3}&ipaddress={4}&system=tzodns&info=1",
                 NorreTix.DnsUpdater.Properties.Settings.Default.TZOUpdateUrl, 
-                hostName,
-                account.Username,
-                account.Password,
+                Uri.EscapeDataString(hostName),
+                Uri.EscapeDataString(account.Username),
+                Uri.EscapeDataString(account.Password),
                 ipAddress);
             try
             {

@@ -28,9 +28,10 @@ namespace NorreTix.DnsUpdaterService {
 					+ ex.Message;
 
 				// The message box gets a TopMost form as its owner instead of none.
-				Form f = new Form();
-				f.TopMost = true;
-				MessageBox.Show(f, s, "Installer", MessageBoxButtons.OK, MessageBoxIcon.Error);
+				using (Form f = new Form()) {
+					f.TopMost = true;
+					MessageBox.Show(f, s, "Installer", MessageBoxButtons.OK, MessageBoxIcon.Error);
+				}
 			}
 		}
 		public override void Rollback(IDictionary savedState) {
@@ -45,10 +46,10 @@ namespace NorreTix.DnsUpdaterService {
 			} catch (Exception ex) {
 				string s = "Error removing " + domain + " from Windows Firewall list of exceptions.\n Please manually configure your firwall and remove\n" + domain + ".\n"
 					+ ex.Message;
-				Form f = new Form();
-				f.TopMost = true;
-
-				MessageBox.Show(f, s, "Installer", MessageBoxButtons.OK, MessageBoxIcon.Error);
+				using (Form f = new Form()) {
+					f.TopMost = true;
+					MessageBox.Show(f, s, "Installer", MessageBoxButtons.OK, MessageBoxIcon.Error);
+				}
 			}
 		}
 		public override void Uninstall(IDictionary savedState) {
@@ -63,9 +64,10 @@ namespace NorreTix.DnsUpdaterService {
 			} catch (Exception ex) {
 				string s = "Error removing " + domain + " from Windows Firewall list of exceptions.\n Please manually configure your firwall and remove\n" + domain + ".\n"
 					+ ex.Message;
-				Form f = new Form();
-				f.TopMost = true;
-				MessageBox.Show(f, s, "Installer", MessageBoxButtons.OK, MessageBoxIcon.Error);
+				using (Form f = new Form()) {
+					f.TopMost = true;
+					MessageBox.Show(f, s, "Installer", MessageBoxButtons.OK, MessageBoxIcon.Error);
+				}
 			}
 		}
 		private void ShowContext(string where)

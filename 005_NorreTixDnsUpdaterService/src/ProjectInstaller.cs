@@ -18,32 +18,34 @@ namespace NorreTix.DnsUpdaterService {
 		/// registered by now.
 		/// </summary>
 		private void serviceInstaller1_Committed(object sender, InstallEventArgs e) {
-			ServiceController ctl = new ServiceController(serviceInstaller1.ServiceName);
-			String s = String.Format("Could not start the service {0}. You should launch it manually", ctl.DisplayName);
+			using (ServiceController ctl = new ServiceController(serviceInstaller1.ServiceName)) {
+				String s = String.Format("Could not start the service {0}. You should launch it manually", ctl.DisplayName);
 
-			// A service already running or in a pending state is left alone.
-			if (ctl.Status == ServiceControllerStatus.Stopped) {
-				// A failed start or a 10-second timeout only shows a message; installation still
-				// counts as successful.
-				try {
-					ctl.Start();
-					ctl.WaitForStatus(ServiceControllerStatus.Running, new TimeSpan(0, 0, 10));
-				} catch (InvalidOperationException) {
-					MessageBox.Show(s);
-				} catch (System.ServiceProcess.TimeoutException) {
-					MessageBox.Show(s);
+				// A service already running or in a pending state is left alone.
+				if (ctl.Status == ServiceControllerStatus.Stopped) {
+					// A failed start or a 10-second timeout only shows a message; installation still
+					// counts as successful.
+					try {
+						ctl.Start();
+						ctl.WaitForStatus(ServiceControllerStatus.Running, new TimeSpan(0, 0, 10));
+					} catch (InvalidOperationException) {
+						MessageBox.Show(s);
+					} catch (System.ServiceProcess.TimeoutException) {
+						MessageBox.Show(s);
+					}
 				}
 			}
 		}
 		private void serviceInstaller1_BeforeUninstall(object sender, InstallEventArgs e) {
-			ServiceController ctl = new ServiceController(serviceInstaller1.ServiceName);
-			if (ctl.Status != ServiceControllerStatus.Stopped) {
-				// Stop errors and timeouts are swallowed so uninstall goes ahead even if the
-				// service will not stop.
-				try {
-					ctl.Stop();
-					ctl.WaitForStatus(ServiceControllerStatus.Stopped, new TimeSpan(0, 0, 10));
-				} catch {
+			using (ServiceController ctl = new ServiceController(serviceInstaller1.ServiceName)) {
+				if (ctl.Status != ServiceControllerStatus.Stopped) {
+					// Stop errors and timeouts are swallowed so uninstall goes ahead even if the
+					// service will not stop.
+					try {
+						ctl.Stop();
+						ctl.WaitForStatus(ServiceControllerStatus.Stopped, new TimeSpan(0, 0, 10));
+					} catch {
+					}
 				}
 			}
 		}

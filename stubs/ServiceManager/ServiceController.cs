@@ -1,6 +1,7 @@
 // Stand-in for the Windows service manager as seen through System.ServiceProcess.ServiceController,
 // which this machine lacks (under Mono ServiceController.Status throws NotImplementedException).
-// Only what DUServiceStarter calls: the constructor taking the service name, Status, Start and WaitForStatus.
+// Only what DUServiceStarter calls: the constructor taking the service name, Status, Start, WaitForStatus
+// with a timeout and the TimeoutException it throws.
 // The table of services is a plain text file named by the environment variable DU_SERVICE_TABLE, one
 // "service name = path of the service's exe" a line. Start runs that exe under mono-service with the lock
 // file /tmp/<service name>.lock; Status is Running while the pid written in that lock file is alive.
@@ -49,10 +50,15 @@ namespace System.ServiceProcess
                 p.WaitForExit();
         }
 
-        public void WaitForStatus(ServiceControllerStatus desiredStatus)
+        public void WaitForStatus(ServiceControllerStatus desiredStatus, TimeSpan timeout)
         {
+            DateTime end = DateTime.UtcNow + timeout;
             while (Status != desiredStatus)
+            {
+                if (DateTime.UtcNow > end)
+                    throw new TimeoutException("Time out has expired and the operation has not been completed.");
                 Thread.Sleep(250);
+            }
         }
 
         // Looks the service up in the table file named by DU_SERVICE_TABLE.
@@ -68,6 +74,13 @@ namespace System.ServiceProcess
                     return line.Substring(eq + 1).Trim();
             }
             throw new InvalidOperationException("Cannot start service " + serviceName + ": the service is not in the service table " + table + ".");
+        }
+    }
+
+    public class TimeoutException : SystemException
+    {
+        public TimeoutException(string message) : base(message)
+        {
         }
     }
 }

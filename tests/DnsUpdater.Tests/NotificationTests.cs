@@ -102,25 +102,59 @@ public class NotificationTests
 		}
 	}
 
+	// Has the event of this type save its filled template to a new file, and gives that file's path.
+	static string SaveEventToFile(IDnsUpdaterService svc, LoggingType type, string templateText)
+	{
+		string work = Path.Combine(Path.GetTempPath(), "event-" + Guid.NewGuid().ToString("N"));
+		Directory.CreateDirectory(work);
+		string template = Path.Combine(work, "template.txt"), target = Path.Combine(work, "saved.txt");
+		File.WriteAllText(template, templateText);
+		Dictionary<LoggingType, NotificationEvent> events = svc.GetNotificationEvents();
+		events[type].Actions = EventAction.SaveFile;
+		events[type].Frequency = EventNotificationProcessFrequency.Immediately;
+		NotificationEventConfigSaveFile save = (NotificationEventConfigSaveFile)events[type].NotificationEventConfigs[EventAction.SaveFile];
+		save.TargetFilePath = target;
+		save.TemplateFilePath = template;
+		svc.SetNotificationEvents(events);
+		return target;
+	}
+
+	[Fact]
+	public void APassThatFindsTheAddressUnchangedRaisesNoAccountUpdate()
+	{
+		Process providers = ServiceRun.StartProviders(ProviderUpdateTests.Accounts);
+		try
+		{
+			ServiceRun.StartService(true);
+			IDnsUpdaterService svc = ServiceRun.Service();
+			string target = SaveEventToFile(svc, LoggingType.AccountUpdate, "%%EVENT_NAME%%");
+			ProviderUpdateTests.Configure(svc, "DynDNS");
+			// The first pass updates the host; the pass after a restart of the updater finds nothing to do.
+			svc.StartUpdater();
+			Assert.True(WaitFor(() => File.Exists(target)));
+			svc.StopUpdater();
+			File.Delete(target);
+			svc.StartUpdater();
+			Thread.Sleep(12000);
+			Assert.False(File.Exists(target));
+		}
+		finally
+		{
+			ServiceRun.Stop();
+			providers.Kill();
+		}
+	}
+
 	[Fact]
 	public void AFailedUpdateSavesTheErrorWithTheAccountName()
 	{
-		string work = Path.Combine(Path.GetTempPath(), "error-" + Guid.NewGuid().ToString("N"));
-		Directory.CreateDirectory(work);
-		string template = Path.Combine(work, "template.txt"), target = Path.Combine(work, "saved.txt");
-		File.WriteAllText(template, "%%APP_MSG%%");
 		// No provider listens on this port.
 		ServiceRun.ProviderPort = ServiceRun.FreePort();
 		try
 		{
 			ServiceRun.StartService(true);
 			IDnsUpdaterService svc = ServiceRun.Service();
-			Dictionary<LoggingType, NotificationEvent> events = svc.GetNotificationEvents();
-			events[LoggingType.Error].Actions = EventAction.SaveFile;
-			NotificationEventConfigSaveFile save = (NotificationEventConfigSaveFile)events[LoggingType.Error].NotificationEventConfigs[EventAction.SaveFile];
-			save.TargetFilePath = target;
-			save.TemplateFilePath = template;
-			svc.SetNotificationEvents(events);
+			string target = SaveEventToFile(svc, LoggingType.Error, "%%APP_MSG%%");
 			ProviderUpdateTests.Configure(svc, "TZO.COM");
 			svc.StartUpdater();
 			Assert.True(WaitFor(() => File.Exists(target)));

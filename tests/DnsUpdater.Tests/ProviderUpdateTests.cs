@@ -19,7 +19,7 @@ public class ProviderUpdateTests
 		"noip u3 p3 c.noip.test\n" +
 		"zoneedit u4 p4 d.zoneedit.test\n" +
 		"opendns u5 p5 Home\n" +
-		"tzo u6@x.test p6 f.tzo.test\n";
+		"tzo u6@x.test p6&+x f.tzo.test\n";
 
 	// provider name -> user, password, host, first result, result of a forced repeat
 	static readonly Dictionary<string, string[]> Setup = new Dictionary<string, string[]>
@@ -29,7 +29,7 @@ public class ProviderUpdateTests
 		{ "No-IP", new[] { "u3", "p3", "c.noip.test", "good", "nochg" } },
 		{ "ZoneEdit", new[] { "u4", "p4", "d.zoneedit.test", "success", "success" } },
 		{ "OpenDNS", new[] { "u5", "p5", "Home", "good", "nochg" } },
-		{ "TZO.COM", new[] { "u6@x.test", "p6", "f.tzo.test", "good", "nochg" } },
+		{ "TZO.COM", new[] { "u6@x.test", "p6&+x", "f.tzo.test", "good", "nochg" } },
 	};
 
 	public static Guid Configure(IDnsUpdaterService svc, string provider)

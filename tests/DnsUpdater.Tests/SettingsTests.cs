@@ -32,6 +32,9 @@ public class SettingsTests
 		string file = File.ReadAllText(ServiceRun.SettingsFile);
 		Assert.DoesNotContain("smtp-secret", file);
 		Assert.DoesNotContain("account-secret", file);
+		// Nor under the program's own fixed keys.
+		Assert.DoesNotContain(Hasher.Crypt("smtp-secret", new Guid(Hasher.CRYPT_KEY_RAW).ToString("N"), Hasher.CryptType.Encrypt), file);
+		Assert.DoesNotContain(Hasher.Crypt("account-secret", Guid.Empty.ToString("B"), Hasher.CryptType.Encrypt), file);
 
 		ServiceRun.StartService(false);
 		svc = ServiceRun.Service();

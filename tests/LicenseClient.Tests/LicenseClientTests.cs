@@ -2,6 +2,7 @@ using System;
 using System.Configuration;
 using System.Net;
 using System.Net.Sockets;
+using System.Xml;
 using LicenseServerStub;
 using MineTra.SOLOServer.Components.ClientServices;
 using Xunit;
@@ -71,5 +72,30 @@ public class LicenseClientTests
 			Assert.Equal("Unhandled exception calling the " + services[i] + " web service.", e.Message);
 			Assert.IsType<WebException>(e.InnerException);
 		}
+	}
+
+	// The library's RSA helper with an imported 512-bit key, on text and XML that are not ASCII.
+	[Fact]
+	public void RsaHelperKeepsTextSignaturesAndElementsIntact()
+	{
+		RsaHelper rsa = new RsaHelper();
+		rsa.SetKeysFromXml(RsaHelper.GenerateKey(512));
+		string text = "Grüße aus Zürich, 0123456789";
+		Assert.Equal(text, rsa.Decrypt(rsa.Encrypt(text)));
+		Assert.True(rsa.Verify("Zoë", rsa.Sign("Zoë")));
+		Assert.False(rsa.Verify("Zoé", rsa.Sign("Zoë")));
+
+		XmlDocument doc = new XmlDocument();
+		doc.LoadXml("<licence><key xmlns=\"urn:k\" id=\"7\">Zoë</key></licence>");
+		string original = doc.OuterXml;
+		rsa.EncryptXmlElementByTagName(ref doc, "key");
+		Assert.DoesNotContain("Zoë", doc.OuterXml);
+		rsa.DecryptXmlDocument(ref doc);
+		Assert.Equal(original, doc.OuterXml);
+
+		rsa.SignXmlDocument(ref doc);
+		Assert.True(rsa.VerifyXmlDocument((XmlDocument)doc.Clone()));
+		doc.GetElementsByTagName("key")[0].InnerText = "Zoé";
+		Assert.False(rsa.VerifyXmlDocument(doc));
 	}
 }

@@ -82,6 +82,7 @@ namespace NorreTix.DnsUpdaterShared
             resources.ApplyResources(this.buttonCancel, StringTable.Get(-1200068932));
             this.buttonCancel.Name = StringTable.Get(-1200068932);
             this.buttonCancel.UseVisualStyleBackColor = true;
+            this.buttonCancel.Click += new System.EventHandler(this.buttonCancel_Click);
             // 
             // progressBar
             // 
@@ -139,6 +140,10 @@ namespace NorreTix.DnsUpdaterShared
             this._cancelled = false;
             string[] parts;
             this.SelectTargetFile();
+            if (this.DialogResult == DialogResult.Abort)
+            {
+                return;
+            }
             string urlInfo = this.GetLicenseFile().LastCheckDownloadUrlInfo;
             parts = urlInfo.Split(new char[] { '|' });
 
@@ -171,6 +176,11 @@ namespace NorreTix.DnsUpdaterShared
                 this._ftpUsername = parts[3];
                 this._ftpPassword = parts[4];
             }
+        }
+
+        private void buttonCancel_Click(object sender, EventArgs e)
+        {
+            this._cancelled = true;
         }
 
         private void DlgDownloadUpdates_Shown(object sender, EventArgs e)
@@ -215,6 +225,7 @@ namespace NorreTix.DnsUpdaterShared
             {
                 this.DialogResult = DialogResult.Abort;
                 this.Close();
+                return;
             }
             this._downloadedFilePath = dialog.FileName;
         }

@@ -34,22 +34,20 @@ namespace NorreTix.DnsUpdaterShared
 			writer.WriteElementString( "SMTPUseCredentials", this.UseCredentials.ToString().ToLower() );
 			writer.WriteElementString( "SMTPUsername", this.Username );
 
-			// A non-empty password is encrypted and prefixed so LoadSettings can tell encrypted
+			// A non-empty password is protected and prefixed so LoadSettings can tell protected
 			// values from plain ones; null or empty is written as is.
 			string pass = this.Password;
 			if ( !string.IsNullOrEmpty( pass ) )
 			{
-				string prefix = Hasher.PASSWORD_ENCRYPTED_PREFIX;
-				pass = Hasher.Crypt( pass, GetCryptKey(), Hasher.CryptType.Encrypt );
-				pass = prefix + pass;
+				pass = Hasher.Protect( pass );
 			}
 			writer.WriteElementString( "SMTPPassword", pass );
 			writer.WriteElementString( "SMTPUseSSL", this.UseSSL.ToString().ToLower() );
 		}
 
 		/// <summary>
-		/// The key is derived from a fixed GUID in its "N" form (32 hex digits, no dashes), so it
-		/// is the same on every run and machine.
+		/// The key of passwords saved before Hasher.Protect: a fixed GUID in its "N" form (32 hex
+		/// digits, no dashes), the same on every run and machine.
 		/// </summary>
 		private string GetCryptKey()
 		{
@@ -87,9 +85,13 @@ namespace NorreTix.DnsUpdaterShared
 				if ( !string.IsNullOrEmpty( value ) )
 				{
 					string prefix = Hasher.PASSWORD_ENCRYPTED_PREFIX;
-					// Values without the prefix are taken as plain text, so a hand-edited password
+					// Values without a prefix are taken as plain text, so a hand-edited password
 					// still loads.
-					if ( value.StartsWith( prefix ) )
+					if ( value.StartsWith( Hasher.PASSWORD_PROTECTED_PREFIX ) )
+					{
+						value = Hasher.Unprotect( value );
+					}
+					else if ( value.StartsWith( prefix ) )
 					{
 						value = value.Substring( prefix.Length );
 						// A bare prefix with nothing after it yields an empty password instead of
