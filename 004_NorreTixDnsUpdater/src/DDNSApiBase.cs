@@ -16,7 +16,7 @@ namespace NorreTix.DnsUpdater
 
         public virtual bool UpdateIfNeeded(DDNSProviderAccount account, bool force)
         {
-            Trace.WriteLine("DynDNSApi.UpdateIfNeeded : Entering function for account " + account.AccountName);
+            Trace.WriteLine("DDNSApiBase.UpdateIfNeeded : Entering function for account " + account.AccountName);
 
             string message;
 
@@ -34,7 +34,7 @@ namespace NorreTix.DnsUpdater
             // if we're not forcing it, and it's too early to check again, exit.
             if ((!force) && (!account.CanCheckIP()))
             {
-                Trace.WriteLine("DynDNSApi.UpdateIfNeeded : Can check IP returned false for account " + account.AccountName);
+                Trace.WriteLine("DDNSApiBase.UpdateIfNeeded : Can check IP returned false for account " + account.AccountName);
                 //Log the data
                 message = Properties.Resources.msgCanCheckIPFalse + account.AccountName + "[" + myAddress.ToString() + "]";
                 App.CurrentUpdater.Log(message, LoggingType.Verbose, account.AccountName, hostlist);
@@ -48,7 +48,7 @@ namespace NorreTix.DnsUpdater
             // if we're not forcing it, and the address hasn't changed, don't bother
             if ((!force) && (!this.HostsRequireUpdate(account, myAddress.ToString())))
             {
-                Trace.WriteLine("DynDNSApi.UpdateIfNeeded : IP did not change for account " + account.AccountName);
+                Trace.WriteLine("DDNSApiBase.UpdateIfNeeded : IP did not change for account " + account.AccountName);
                 //Log the data
                 message = Properties.Resources.msgIPDidNotChange + account.AccountName + "[" + myAddress.ToString() + "]";
                 App.CurrentUpdater.Log(message, LoggingType.Verbose, account.AccountName, hostlist);
@@ -56,7 +56,7 @@ namespace NorreTix.DnsUpdater
                 return false;
             }
             
-            Trace.WriteLine("DynDNSApi.UpdateIfNeeded : Updating account " + account.AccountName);
+            Trace.WriteLine("DDNSApiBase.UpdateIfNeeded : Updating account " + account.AccountName);
 
             var loggingType = LoggingType.AccountUpdate;
             // We are updating the account
