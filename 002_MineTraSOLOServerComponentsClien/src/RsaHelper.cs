@@ -362,7 +362,7 @@ namespace MineTra.SOLOServer.Components.ClientServices
                 if (recursive)
                 {
                     XmlNodeList searchList = xmlDoc.GetElementsByTagName("EncryptedData");
-                    for (int loop = 0; (loop < searchList.Count); loop++)
+                    for (int loop = 0; loop < searchList.Count; loop++)
                     {
                         encryptedDataNodes.Add(searchList[loop]);
                     }
@@ -440,14 +440,10 @@ namespace MineTra.SOLOServer.Components.ClientServices
                 return false;
             }
 
-            string signatureString = signatureValueNode.InnerText;
-                        
             // remove the signature from the xml document so we can canonicalize it
             xmlDoc.DocumentElement.RemoveChild(signatureNode);
 
-            bool verificationResult = Verify(CanonicalizeXmlDsigCN14(xmlDoc), signatureValueNode.InnerText);
-
-            return verificationResult;
+            return Verify(CanonicalizeXmlDsigCN14(xmlDoc), signatureValueNode.InnerText);
       	}
                
     }

@@ -7,8 +7,7 @@ using System.Windows.Forms.Design;
 
 namespace HomeServerConsoleTab.DnsUpdaterClient
 {
-    // Summary:
-    //     Defines a rectangular area with scrolling properties.
+    // A panel filled with a linear gradient from BackColor to GradientColor.
     [ToolboxBitmap(typeof(Panel))]
     public class GradientPanel : Panel
     {

@@ -300,9 +300,7 @@ namespace NorreTix.DnsUpdater
         // The key of passwords saved before Hasher.Protect.
         private static string GetCryptPwd()
         {
-            Guid g = new Guid("{00000000-0000-0000-0000-000000000000}");
-            var s = g.ToString("B");
-            return s;
+            return Guid.Empty.ToString("B");
         }
         #endregion Load / Save
     }

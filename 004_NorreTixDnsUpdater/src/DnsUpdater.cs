@@ -49,7 +49,7 @@ namespace NorreTix.DnsUpdater
             IsUpdaterStarted = false;
             AutoStartUpdater = true;
             LoggingType = LoggingType.Error;
-            NotificationEvents = new Dictionary<DnsUpdaterShared.LoggingType, NotificationEvent>();
+            NotificationEvents = new Dictionary<LoggingType, NotificationEvent>();
             SmtpServerSettings = new SMTPSettings();
         }
         #endregion
@@ -466,7 +466,7 @@ namespace NorreTix.DnsUpdater
                     foreach (XmlNode accountInfoNode in accountInfoNodes)
                     {
                         // Load and add it to the list
-                        DDNSProviderAccount account = DDNSProviderAccount.Load(accountInfoNode as XmlNode);
+                        DDNSProviderAccount account = DDNSProviderAccount.Load(accountInfoNode);
                         // A file listing the same AccountId twice throws here, and the catch below
                         // stops loading of the remaining sections.
                         Accounts.Add(account.AccountId, account);

@@ -66,7 +66,7 @@ namespace NorreTix.DnsUpdater
         public int GetLoggingType()
         {
             if (App.CurrentUpdater == null)
-                return 1;
+                return (int)LoggingType.Error;
             else
                 return (int)App.CurrentUpdater.LoggingType;
         }

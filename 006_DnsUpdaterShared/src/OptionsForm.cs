@@ -85,7 +85,7 @@ internal sealed partial class OptionsForm : Form
     #region form events
     protected override void Dispose(bool disposing)
     {
-        if ((disposing))
+        if (disposing)
         {
             if (this.components != null)
             {

@@ -138,14 +138,13 @@ namespace NorreTix.DnsUpdaterShared
         private void DlgDownloadUpdates_Load(object sender, EventArgs e)
         {
             this._cancelled = false;
-            string[] parts;
             this.SelectTargetFile();
             if (this.DialogResult == DialogResult.Abort)
             {
                 return;
             }
             string urlInfo = this.GetLicenseFile().LastCheckDownloadUrlInfo;
-            parts = urlInfo.Split(new char[] { '|' });
+            string[] parts = urlInfo.Split(new char[] { '|' });
 
             if (this.GetLicenseFile().LastCheckStatus == LicenseFile.LicenseCheckStatus.UPDATE_VIA_HTTP)
             {

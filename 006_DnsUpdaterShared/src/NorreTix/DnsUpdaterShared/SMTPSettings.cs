@@ -51,9 +51,7 @@ namespace NorreTix.DnsUpdaterShared
 		/// </summary>
 		private string GetCryptKey()
 		{
-			Guid key = new Guid( Hasher.CRYPT_KEY_RAW );
-			string keyString = key.ToString( "N" );
-			return keyString;
+			return new Guid( Hasher.CRYPT_KEY_RAW ).ToString( "N" );
 		}
 
 

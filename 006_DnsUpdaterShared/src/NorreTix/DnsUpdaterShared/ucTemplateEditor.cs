@@ -195,8 +195,7 @@ namespace NorreTix.DnsUpdaterShared
 			{
 				if ( this.txtData.SelectionLength > 0 )
 				{
-					DialogResult dr;
-					dr = MessageBox.Show( this, "Replace the selected text?", ProductName, MessageBoxButtons.YesNo, MessageBoxIcon.Question );
+					DialogResult dr = MessageBox.Show( this, "Replace the selected text?", ProductName, MessageBoxButtons.YesNo, MessageBoxIcon.Question );
 					if ( dr == DialogResult.No )
 					{
 						// Answering No collapses the selection to its end, so Paste inserts after
@@ -300,8 +299,7 @@ namespace NorreTix.DnsUpdaterShared
 
 			if ( txtData.SelectionLength > 0 )
 			{
-				DialogResult dr;
-				dr = MessageBox.Show( "Replace the selected text with the variable?", this.ProductName, MessageBoxButtons.YesNo, MessageBoxIcon.Question );
+				DialogResult dr = MessageBox.Show( "Replace the selected text with the variable?", this.ProductName, MessageBoxButtons.YesNo, MessageBoxIcon.Question );
 				if ( dr == DialogResult.No )
 				{
 					// As with paste, No places the variable after the selection instead of over
