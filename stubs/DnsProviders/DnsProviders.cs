@@ -1,6 +1,6 @@
 // Stand-in for the HTTP APIs of the six dynamic DNS providers that NorreTix.DnsUpdater talks to
 // (DynDNS, DNS-O-Matic, No-IP, ZoneEdit, OpenDNS and TZO), written from the provider classes in
-// 004_NorreTixDnsUpdater/src/*Api.cs. It listens on http://127.0.0.1:PORT/ and serves, under one
+// NorreTix.DnsUpdater/src/*Api.cs. It listens on http://127.0.0.1:PORT/ and serves, under one
 // path prefix per provider, the check-address page and the update call in the form each class
 // reads and sends:
 //   /dyndns/checkip  /noip/checkip  /zoneedit/checkip     HTML "Current IP Address: a.b.c.d"

@@ -15,7 +15,7 @@ static class ServiceRun
 	public static readonly string SettingsDir = "/usr/share/NorreTix/DnsUpdater";
 	public static readonly string SettingsFile = Path.Combine(SettingsDir, "DnsUpdaterSettings.config");
 	static readonly string Root = FindRoot();
-	public static readonly string BuiltServiceDir = Path.Combine(Root, "005_NorreTixDnsUpdaterService/bin/Debug/net48");
+	public static readonly string BuiltServiceDir = Path.Combine(Root, "NorreTix.DnsUpdaterService/bin/Debug/net48");
 	static string serviceDir;
 	public static int ProviderPort;
 	public static WebClient Web = new WebClient();
