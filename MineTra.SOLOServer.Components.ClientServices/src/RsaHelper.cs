@@ -212,17 +212,18 @@ namespace MineTra.SOLOServer.Components.ClientServices
             // Determine maximum size of segment depending on padding and whether we encrypt or decrypt
             if (ByteProcessingAction.EncryptData == action)
             {
+                int modulusLength = keyLength;
                 // Encrypted data segment is max size of modulus
                 keyLength = keyLength / 2;
 
                 // Keep the segment within what the padding leaves of the modulus
-                if (m_useOaepPadding && keyLength > rsa.ExportParameters(false).Modulus.Length - RSA_PKCS1OAEP_PADDINGSIZE)
+                if (m_useOaepPadding && keyLength > modulusLength - RSA_PKCS1OAEP_PADDINGSIZE)
                 {
-                    keyLength = rsa.ExportParameters(false).Modulus.Length - RSA_PKCS1OAEP_PADDINGSIZE;
+                    keyLength = modulusLength - RSA_PKCS1OAEP_PADDINGSIZE;
                 }
-                else if (keyLength > rsa.ExportParameters(false).Modulus.Length - RSA_PKCS1v15_PADDINGSIZE)
+                else if (keyLength > modulusLength - RSA_PKCS1v15_PADDINGSIZE)
                 {
-                    keyLength = rsa.ExportParameters(false).Modulus.Length - RSA_PKCS1v15_PADDINGSIZE;
+                    keyLength = modulusLength - RSA_PKCS1v15_PADDINGSIZE;
                 }
             }
 
